@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Direction a skill point is applied in.
+/// </summary>
+public enum AscensionSkillModifier {
+	Plus,
+	Minus
+}

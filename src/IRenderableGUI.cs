@@ -1,0 +1,7 @@
+/// <summary>
+/// Anything that draws its own GUI.
+/// </summary>
+public interface IRenderableGUI
+{
+    void Render();
+}

@@ -1,0 +1,12 @@
+namespace Utility
+{
+	/// <summary>
+	/// Severity of a log message.
+	/// </summary>
+	public enum DebugLevelType
+	{
+		Log,
+		Warning,
+		Error
+	}
+}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Utility;
 using System;
 using System.Linq;
-using Boomlagoon.JSON;
 
 /// <summary>
 /// BlackSmith UI main entry.

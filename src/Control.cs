@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using Data;
-using Requests;
-using IDs;
 using UnityEngine.Events;
 
 /// <summary>

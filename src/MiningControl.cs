@@ -100,7 +100,7 @@ public class MiningControl : AbstractWorkerControl {
       // Only a batch with a critical can yield a gem, and then at most one, with the miner Basic
       // power as the chance of getting it.
       if (AscensionSkills.Instance[WorkerType.miner, AscensionSkillType.Basic].Power > UnityEngine.Random.value) {
-        Inventory.Instance[SelectionId, ItemType.Gem, -1, SelectionId] += 1;
+        Inventory.Instance[SelectionId, ItemType.Crystal, -1, SelectionId] += 1;
       }
     }
     amount += criticalHitToAdd;

@@ -8,13 +8,13 @@ public class SpellActiveDurationComposite : MonoBehaviour {
 	public static float GetValue(int spellId) {
 		switch (spellId) {
 		    case (int)SpellType.PowerUp:
-			return 30 * (1 + AscensionSkills.Instance[WorkerType.enchanter, AscensionSkillType.Mid].Power);
+			return (float)(30 * (1 + AscensionSkills.Instance[WorkerType.enchanter, AscensionSkillType.Mid].Power));
 		    case (int)SpellType.QualityCertification:
-			return 30 * (1 + AscensionSkills.Instance[WorkerType.enchanter, AscensionSkillType.Mid].Power);
+			return (float)(30 * (1 + AscensionSkills.Instance[WorkerType.enchanter, AscensionSkillType.Mid].Power));
 		    case (int)SpellType.ForgeMaster:
-			return 30 * (1 + AscensionSkills.Instance[WorkerType.enchanter, AscensionSkillType.Mid].Power);
+			return (float)(30 * (1 + AscensionSkills.Instance[WorkerType.enchanter, AscensionSkillType.Mid].Power));
 		    case (int)SpellType.MagicMaster:
-			return 30 * (1 + AscensionSkills.Instance[WorkerType.enchanter, AscensionSkillType.Mid].Power);
+			return (float)(30 * (1 + AscensionSkills.Instance[WorkerType.enchanter, AscensionSkillType.Mid].Power));
 		    case (int)SpellType.Crystalisation:
 			return 0;
 		    case (int)SpellType.BulkSale:

@@ -4,11 +4,11 @@ using UnityEngine;
 /// Available spell slots.
 /// </summary>
 public enum SpellType {
-	spell1,
-	spell2,
-	spell3,
-	spell4,
-	spell5,
-	spell6,
+	PowerUp = 1,
+	QualityCertification,
+	ForgeMaster,
+	MagicMaster,
+	Crystalisation,
+	BulkSale,
 	spell7
 }

@@ -27,15 +27,15 @@ namespace Utility {
         }
 
         public static void Log(string message) {
-            if(debugLevel==DebugLevelType.All) {
+            if(debugLevel==DebugLevelType.Log) {
                 Debug.Log(message);
             }
         }
 
         public static void LogWarning(string message) {
-            // Error is never tested here, so a level other than Warning or All silences warnings;
+            // Error is never tested here, so a level other than Warning or Log silences warnings;
             // errors always print regardless of level.
-            if(debugLevel==DebugLevelType.Warning || debugLevel==DebugLevelType.All) {
+            if(debugLevel==DebugLevelType.Warning || debugLevel==DebugLevelType.Log) {
                 Debug.LogWarning(message);
             }
         }

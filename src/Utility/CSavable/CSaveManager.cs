@@ -78,7 +78,7 @@ namespace Utility.CSavable {
             try {
                 // The result is cast to CSaveData, so a stream holding another type yields null
                 // and copying from it throws, landing in the catch below.
-                CSaveData data = bf.Deserialize(ms) as CSaveData;
+                CSaveManager data = bf.Deserialize(ms) as CSaveManager;
                 copy(data);
             }
             catch(Exception e) {
@@ -90,7 +90,7 @@ namespace Utility.CSavable {
             return true;
         }
 
-        private void copy(CSaveData data) {
+        private void copy(CSaveManager data) {
             var fields = this.GetType().GetFields(System.Reflection.BindingFlags.Instance |
                                                   System.Reflection.BindingFlags.NonPublic);
             foreach(var field in fields) {

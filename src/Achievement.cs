@@ -221,14 +221,14 @@ public static class AchievementLevelComposite
         switch(type)
         {
             case(AchievementType.Money) :
-                // Guards log10 of zero; any stat between 0 and 100 still yields a negative level.
+                // Guards log10 of zero; any stat below 1000 stays at level 0.
                 if (statValue == 0)
                 {
                     return 0;
                 }
                 else
                 {
-                    return (int)(Math.Log10(statValue)) - 2;
+                    return Math.Max(0, (int)(Math.Log10(statValue)) - 2);
                 }
             case(AchievementType.Metal) :
                 return (int)(statValue / 5);

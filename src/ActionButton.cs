@@ -25,7 +25,18 @@ public class ActionButton : MonoBehaviour
 	{
 		workerHelper = new WorkerHelper (workerType);
 		this.workerType = workerType;
+		workerHelper.WorkerControl.UnitAdded.AddListener (() => OnUnitAdded ());
 	}
+
+  /// <summary>
+  /// The tutorial moves on when the worker whose turn it is makes its first unit.
+  /// </summary>
+  void OnUnitAdded ()
+  {
+    if (Utility.Singleton<Control>.Instance.data.GeneralInfo.TutorialId == (int) workerType) {
+      Utility.Singleton<Control>.Instance.data.GeneralInfo.TutorialId++;
+    }
+  }
 
   public void OnClick ()
   {

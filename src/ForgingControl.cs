@@ -121,6 +121,7 @@ public class ForgingControl : AbstractWorkerControl {
     // Limits the batch to what the bars in stock can pay for. For example, 23 bars at 5 per item
     // allows at most 4 items.
     amount = Math.Min(amount, Inventory.Instance[metalId, ItemType.Ingot, -1, 0] / QuantityRequired);
+    long chargedAmount = amount;
     // The bonus multiplier can give a fractional count; the fraction is turned into one extra item
     // by chance. For example, 4 × 1.3 = 5.2 gives 6 items 20% of the time and 5 otherwise.
     double additionalUnits = amount * (1 + AscensionSkills.Instance[WorkerType.smelter, AscensionSkillType.Mid].Power);
@@ -157,9 +158,9 @@ public class ForgingControl : AbstractWorkerControl {
       Inventory.Instance[SelectionId, ItemType.Equipment, -1, modifierPower] += criticalHits;
     }
 
-    // Bars are charged after the bonus has raised amount, so the bonus items also cost bars; this
-    // can take the stock below what the check at the top allowed.
-    Inventory.Instance[metalId, ItemType.Ingot, -1, 0] -= amount * QuantityRequired;
+    // Only the items made before the bonus are charged, so the bonus items cost no bars and the
+    // stock stays within what the check at the top allowed.
+    Inventory.Instance[metalId, ItemType.Ingot, -1, 0] -= chargedAmount * QuantityRequired;
     UnitAdded.Invoke();
   }
 

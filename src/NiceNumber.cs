@@ -131,7 +131,7 @@ public static class NiceNumber {
 	public static PrefixType CurrentPrefixType { get{ return currentPrefixType; } set{ currentPrefixType = value; } }
 	static DigitType currentDigitType = DigitType.Fixed;
 	public static DigitType CurrentDigitType { get { return currentDigitType; } set { currentDigitType = value; } }
-	static int currentVisibleDigit = 4;
+	static int currentVisibleDigit = 3;
 	public static int CurrentVisibleDigit { get { return currentVisibleDigit; } set { currentVisibleDigit = value; } }
 
 

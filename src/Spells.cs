@@ -139,7 +139,7 @@ public class Spells {
 		long minTimeLeft = long.MaxValue;
 
 		// Loop index is passed as the spell id, starting at 1.
-		for (int i = 1; i < lastActivationTime.Length && i < SpellUnlockedAmount; i++) {
+		for (int i = 1; i <= lastActivationTime.Length && i <= SpellUnlockedAmount; i++) {
 			minTimeLeft = Math.Min(minTimeLeft, CooldownTimeLeft(i));
 		}
 

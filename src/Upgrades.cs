@@ -5,7 +5,7 @@ public class Upgrades {
 	private static Upgrades instance = new Upgrades();
 	public static Upgrades Instance { get { return instance; } }
 
-	private int multiplier;
+	private int multiplier = 1;
 	/// <summary>
 	/// Indexed [worker, upgrade type] by enum value, so the enums must run from 0 with no gaps.
 	/// </summary>

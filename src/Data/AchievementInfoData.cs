@@ -9,7 +9,7 @@ namespace Data
     /// constructor and GetObjectData use the same names as keys.
     /// </summary>
     [Serializable()]
-    public class AchievementInfoData
+    public class AchievementInfoData : ISerializable
     {
         [SerializeField]
         private double s_Money;

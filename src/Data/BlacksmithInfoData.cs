@@ -10,7 +10,7 @@ namespace Data
     /// saved values.
     /// </summary>
     [Serializable()]
-    public class BlacksmithInfoData
+    public class BlacksmithInfoData : ISerializable
     {
         [SerializeField]
         private double s_Progression;

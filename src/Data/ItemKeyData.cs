@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Data
 {
     [Serializable]
-    public class ItemKeyData : IEquatable<ItemKeyData>
+    public class ItemKeyData : IEquatable<ItemKeyData>, ISerializable
     {
         /// <summary>
         /// Unity stores these fields by name; renaming one loses its saved value.

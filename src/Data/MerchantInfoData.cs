@@ -9,7 +9,7 @@ namespace Data
     /// properties below give other code access to them.
     /// </summary>
     [System.Serializable]
-    public class MerchantInfoData
+    public class MerchantInfoData : ISerializable
     {
         /// <summary>
         /// Progress is a double while every other field is an int. Its key below must stay of type

@@ -9,7 +9,7 @@ namespace Data
     /// so a change to one should be copied to the others to keep saves alike.
     /// </summary>
     [System.Serializable]
-    public class MinerInfoData
+    public class MinerInfoData : ISerializable
     {
         /// <summary>
         /// Progress is a double while every other field is an int. Its key below must stay of type

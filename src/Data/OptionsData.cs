@@ -8,7 +8,7 @@ namespace Data
     /// Saved player options.
     /// </summary>
     [System.Serializable]
-    public class OptionsData
+    public class OptionsData : ISerializable
     {
         [SerializeField]
         private bool s_OreProtection;

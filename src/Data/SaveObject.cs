@@ -8,7 +8,7 @@ using Utility;
 namespace Data
 {
     [Serializable]
-    public class GameData
+    public class GameData : ISerializable
     {
         [SerializeField] private GeneralInfoData s_GeneralInfo = new GeneralInfoData();
         [SerializeField] private AchievementInfoData s_AchievementInfo = new AchievementInfoData();
@@ -401,14 +401,14 @@ namespace Data
     }
 
     [Serializable]
-    public class GeneralInfoData
+    public class GeneralInfoData : ISerializable
     {
         [SerializeField] private double s_Money;
         [SerializeField] private long s_Time;
         [SerializeField] private double s_AscensionMoney;
         [SerializeField] private double s_AscensionTransferedMoney;
         [SerializeField] private long s_PremiumCurrency;
-        [SerializeField] private long s_PremiumMultiplier;
+        [SerializeField] private long s_PremiumMultiplier = 1;
         [SerializeField] private int s_TutorialId;
         [SerializeField] private string s_LastLoadedVersion;
         [SerializeField] private long s_TimeOfFirstPlay;
@@ -641,7 +641,7 @@ namespace Data
     }
 
     [Serializable]
-    public class EnchanterInfoData
+    public class EnchanterInfoData : ISerializable
     {
         [SerializeField] private double s_Progression;
         [SerializeField] private int s_SelectionId;
@@ -834,7 +834,7 @@ namespace Data
     }
 
     [Serializable]
-    public class ItemDataData
+    public class ItemDataData : ISerializable
     {
         [SerializeField] private long s_Quantity;
 

@@ -8,7 +8,7 @@ namespace Data
     /// Saved state of the smelting stage. It has the same layout as the miner and merchant records.
     /// </summary>
     [System.Serializable]
-    public class SmelterInfoData
+    public class SmelterInfoData : ISerializable
     {
         /// <summary>
         /// Progress is a double while every other field is an int. Its key below must stay of type

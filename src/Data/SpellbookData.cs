@@ -9,7 +9,7 @@ namespace Data
     /// float fields are read and written only so the stored values keep the same keys.
     /// </summary>
     [Serializable]
-    public class SpellbookData
+    public class SpellbookData : ISerializable
     {
         float s_Spell1Cooldown;
         [SerializeField]

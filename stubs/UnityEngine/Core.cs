@@ -13,10 +13,14 @@ namespace UnityEngine
     public static class Time
     {
         static readonly Stopwatch clock = Stopwatch.StartNew();
+        static readonly double startupTime = (DateTime.Now - Process.GetCurrentProcess().StartTime).TotalSeconds;
         static float frameTime;
         static float lastFrameTime;
 
-        public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
+        /// <summary>
+        /// Seconds since the process started.
+        /// </summary>
+        public static float realtimeSinceStartup { get { return (float)(startupTime + clock.Elapsed.TotalSeconds); } }
 
         /// <summary>
         /// Time at the start of the current frame.

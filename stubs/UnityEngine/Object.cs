@@ -150,7 +150,7 @@ namespace UnityEngine
         /// </summary>
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelf = true;
+        public bool activeSelf { get; internal set; } = true;
         private readonly Transform ownTransform;
 
         public GameObject(string name) : this(name, true)

@@ -25,6 +25,7 @@ public class SceneFixture
     /// </summary>
     public readonly bool SplashShownWhileWaiting;
     public readonly long OfflineBankAtStart;
+    public readonly float InitializedAfterSeconds;
     public readonly List<string> ScreenAfterStart;
     float lastClick;
 
@@ -38,7 +39,10 @@ public class SceneFixture
         OfflineBankAtStart = Control.Instance.data.GeneralInfo.OfflineTimeBank;
         EngineHost.RunFrame();
         SplashShownWhileWaiting = Find("UI/Splash").activeSelf && !BlacksmithGUI.Instance.gameInitialize;
-        RunUntil(() => BlacksmithGUI.Instance.gameInitialize && StoreStarted, 15);
+        float start = Time.realtimeSinceStartup;
+        RunUntil(() => BlacksmithGUI.Instance.gameInitialize, 15);
+        InitializedAfterSeconds = Time.realtimeSinceStartup - start;
+        RunUntil(() => StoreStarted, 15);
         RunFrames(2);
         ScreenAfterStart = EngineHost.TextsOnScreen();
     }
@@ -96,8 +100,9 @@ public class SceneFixture
     }
 
     /// <summary>
-    /// Puts the game back to a new game past the tutorial, through the game's own import. Open
-    /// windows are closed.
+    /// Puts the game back to a new game (past the tutorial unless told), through the game's own
+    /// import. Open windows are closed. State that the save does not hold (spells cast this
+    /// session, Upgrades.Multiplier, held keys) is the test's to put back.
     /// </summary>
     public void NewGame(int tutorialId = 5)
     {
@@ -106,7 +111,6 @@ public class SceneFixture
         data.GeneralInfo.TutorialId = tutorialId;
         data.GeneralInfo.OfflineTimeBank = BlacksmithGUI.oneDay;
         Assert.True(Control.Instance.Import(data.Export()));
-        Upgrades.Instance.Multiplier = 1;
         foreach (string window in new[] { "UpgradeWindow", "AchievementWindow", "SkillWindow", "GemWindow", "InventoryWindow", "SelectionWindow", "NewsLog", "ConfirmationWindow", "MessageWindow" })
         {
             Find("UI/" + window).SetActive(false);

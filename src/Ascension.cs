@@ -176,6 +176,9 @@ public class Ascension
     public void AscensionFreeReset()
     {
         TransferedMoney += Money;
+        // The run's money now counts in the business level, so it must not count a second time.
+        Money = 0;
+        ReloadData();
     }
 
     public void ReloadData()

@@ -37,9 +37,9 @@ public class SceneFixture
         Root = GameScene.Build();
         Root.SetActive(true);
         OfflineBankAtStart = Control.Instance.data.GeneralInfo.OfflineTimeBank;
+        float start = Time.realtimeSinceStartup;
         EngineHost.RunFrame();
         SplashShownWhileWaiting = Find("UI/Splash").activeSelf && !BlacksmithGUI.Instance.gameInitialize;
-        float start = Time.realtimeSinceStartup;
         RunUntil(() => BlacksmithGUI.Instance.gameInitialize, 15);
         InitializedAfterSeconds = Time.realtimeSinceStartup - start;
         RunUntil(() => StoreStarted, 15);

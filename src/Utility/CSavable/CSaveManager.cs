@@ -76,7 +76,7 @@ namespace Utility.CSavable {
             }
 
             try {
-                // The result is cast to CSaveData, so a stream holding another type yields null
+                // The result is cast to CSaveManager, so a stream holding another type yields null
                 // and copying from it throws, landing in the catch below.
                 CSaveManager data = bf.Deserialize(ms) as CSaveManager;
                 copy(data);

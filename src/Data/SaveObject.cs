@@ -468,7 +468,7 @@ namespace Data
             }
             catch (Exception)
             {
-                s_PremiumMultiplier = 0;
+                s_PremiumMultiplier = 1;
             }
             try
             {

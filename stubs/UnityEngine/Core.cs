@@ -32,7 +32,7 @@ namespace UnityEngine
         /// </summary>
         public static float deltaTime { get { return frameTime - lastFrameTime; } }
 
-        public static int frameCount { get; private set; }
+        internal static int frameCount { get; private set; }
 
         internal static void NextFrame()
         {
@@ -89,11 +89,6 @@ namespace UnityEngine
         {
             return new Vector2(v.x, v.y);
         }
-
-        public override string ToString()
-        {
-            return string.Format("({0:0.0}, {1:0.0})", x, y);
-        }
     }
 
     public struct Vector3
@@ -132,11 +127,6 @@ namespace UnityEngine
         public static Color white { get { return new Color(1, 1, 1); } }
 
         public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
-
-        public override string ToString()
-        {
-            return string.Format("RGBA({0:0.000}, {1:0.000}, {2:0.000}, {3:0.000})", r, g, b, a);
-        }
     }
 
     public struct Rect
@@ -158,8 +148,6 @@ namespace UnityEngine
     [Serializable]
     public class RectOffset
     {
-        public int left;
-        public int right;
         public int top;
         public int bottom;
     }

@@ -96,11 +96,6 @@ namespace UnityEngine.Events
             Add(call);
         }
 
-        public void RemoveListener(UnityAction<T0, T1> call)
-        {
-            Remove(call);
-        }
-
         public void Invoke(T0 arg0, T1 arg1)
         {
             foreach (UnityAction<T0, T1> listener in Listeners())

@@ -189,8 +189,7 @@ namespace UnityEngine.UI
         public enum Constraint
         {
             Flexible,
-            FixedColumnCount,
-            FixedRowCount
+            FixedColumnCount
         }
 
         public Vector2 cellSize;

@@ -8,6 +8,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Text.Json;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Data;
 using SharedEffect;
 using UnityEngine;
@@ -77,7 +78,7 @@ public class SystemJobTests
     }
 
     [Fact]
-    public void RestartCreditsOfflineTimeFromTheDeviceClockThenFromTheTimeServer()
+    public async Task RestartCreditsOfflineTimeFromTheDeviceClockThenFromTheTimeServer()
     {
         // The fixture's own start was a first play: the time server answered and the store started.
         Assert.True(TimeUtility.InternetTime > 0);
@@ -117,7 +118,7 @@ public class SystemJobTests
                     game.Kill(true);
                     Assert.Fail("the restarted game did not end");
                 }
-                output = reading.Result;
+                output = await reading;
             }
 
             // 600 s away by the device clock, capped by the bank of 300.

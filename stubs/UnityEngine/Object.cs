@@ -72,7 +72,7 @@ namespace UnityEngine
             map[source.transform] = copy.transform;
             if (parent != null)
             {
-                copy.transform.AttachTo(parent, -1);
+                copy.transform.AttachTo(parent);
             }
             foreach (Component component in source.components)
             {
@@ -460,7 +460,7 @@ namespace UnityEngine
         /// </summary>
         public void SetParent(Transform parent, bool worldPositionStays)
         {
-            AttachTo(parent, -1);
+            AttachTo(parent);
             gameObject.RefreshLifecycle();
         }
 
@@ -487,7 +487,7 @@ namespace UnityEngine
             SetSiblingIndex(int.MaxValue);
         }
 
-        internal void AttachTo(Transform parent, int index)
+        internal void AttachTo(Transform parent)
         {
             if (parentTransform == null)
             {
@@ -504,7 +504,7 @@ namespace UnityEngine
             }
             else
             {
-                parent.children.Insert(index < 0 ? parent.children.Count : index, this);
+                parent.children.Add(this);
             }
         }
     }

@@ -319,7 +319,7 @@ public class SystemJobTests
     }
 
     [Fact]
-    public void SaveLibraryKeepsItsFieldsAndRefusesTypesFromOutsideTheGame()
+    public void SaveLibraryLoadsASubclassFieldsAndRefusesTypesFromOtherAssemblies()
     {
         var save = new SampleSave { Gold = 42 };
         save.Items.List.AddRange(new[] { 5, 6 });
@@ -327,23 +327,25 @@ public class SystemJobTests
         Assert.True(save.IsFirstLoad());
         save.Save();
         Assert.False(save.IsFirstLoad());
-        string stored = PlayerPrefs.GetString("SampleSave");
-        Assert.Equal(save.Export(), stored);
+        Assert.Equal(save.Export(), PlayerPrefs.GetString("SampleSave"));
 
-        var copy = (SampleSave)new BinaryFormatter().Deserialize(new MemoryStream(Convert.FromBase64String(stored)));
-        Assert.Equal(42, copy.Gold);
-        Assert.Equal(new[] { 5, 6 }, copy.Items.List);
-        // A shorter saved array keeps the defaults past its end.
-        Assert.Equal(new[] { 7, 8, 3 }, copy.Slots.Array);
-
-        // The binder admits the game's own types only; this one is the test assembly's.
+        // The subclass is the test assembly's, so its assembly is admitted beside the game's.
         var loaded = new SampleSave();
+        Assert.True(loaded.Load());
+        Assert.Equal(42, loaded.Gold);
+        Assert.Equal(new[] { 5, 6 }, loaded.Items.List);
+        // A shorter saved array keeps the defaults past its end.
+        Assert.Equal(new[] { 7, 8, 3 }, loaded.Slots.Array);
+
+        // A core type outside System.Collections.Generic stays refused.
+        save.Extra = new System.Text.StringBuilder("x");
+        var refused = new SampleSave();
         bool accepted = true;
-        Assert.Contains("is not allowed in save data", Captured(() => accepted = loaded.Load()));
+        Assert.Contains("Type \"System.Text.StringBuilder", Captured(() => accepted = refused.Import(save.Export())));
         Assert.False(accepted);
-        Assert.False(loaded.Import("not base64!"));
-        Assert.False(loaded.Import(string.Empty));
-        Assert.Equal(0, loaded.Gold);
+        Assert.False(refused.Import("not base64!"));
+        Assert.False(refused.Import(string.Empty));
+        Assert.Equal(0, refused.Gold);
     }
 
     [Fact]
@@ -690,7 +692,9 @@ public class SampleSave : CSaveManager
     private int s_Gold;
     private IntList s_Items = new IntList();
     private IntArray s_Slots = new IntArray();
+    private object s_Extra;
 
+    public object Extra { set { s_Extra = value; } }
     public int Gold { get { return s_Gold; } set { s_Gold = value; } }
     public IntList Items { get { return s_Items; } }
     public IntArray Slots { get { return s_Slots; } }

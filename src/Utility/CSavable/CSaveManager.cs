@@ -63,8 +63,9 @@ namespace Utility.CSavable {
                 return false;
             }
             BinaryFormatter bf = new BinaryFormatter();
-            // The binder restricts which types the formatter may create from the stored data.
-            bf.Binder = new VersionDeserializationBinder();
+            // The binder restricts which types the formatter may create from the stored data; the
+            // subclass's own assembly counts as the game's.
+            bf.Binder = new VersionDeserializationBinder(GetType().Assembly);
 
             MemoryStream ms;
             try {
@@ -106,6 +107,12 @@ namespace Utility.CSavable {
 
 namespace Utility.CSavable {
     public sealed class VersionDeserializationBinder : SerializationBinder {
+        private readonly System.Reflection.Assembly saveAssembly;
+
+        public VersionDeserializationBinder(System.Reflection.Assembly saveAssembly) {
+            this.saveAssembly = saveAssembly;
+        }
+
         public override Type BindToType(string assemblyName, string typeName) {
             if(!String.IsNullOrEmpty(assemblyName) && !String.IsNullOrEmpty(typeName)) {
                 Type typeToDeserialize = null;
@@ -124,7 +131,7 @@ namespace Utility.CSavable {
             throw new SerializationException(String.Format("Type \"{0}, {1}\" is not allowed in save data", typeName, assemblyName));
         }
 
-        private static bool IsPermitted(Type type) {
+        private bool IsPermitted(Type type) {
             if(type == null) return false;
             // Arrays and generic arguments are checked recursively, so List<T> passes only if T
             // itself is allowed.
@@ -135,12 +142,12 @@ namespace Utility.CSavable {
                 }
                 type = type.GetGenericTypeDefinition();
             }
-            if(type.Assembly == System.Reflection.Assembly.GetExecutingAssembly()) return true;
+            if(type.Assembly == System.Reflection.Assembly.GetExecutingAssembly() || type.Assembly == saveAssembly) return true;
             if(type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) ||
                type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(Guid) ||
                type == typeof(Nullable<>)) return true;
-            // Beyond this assembly and simple value types, only the core library's generic
-            // collections are accepted.
+            // Beyond this assembly, the saving subclass's assembly and simple value types, only the
+            // core library's generic collections are accepted.
             return type.Assembly == typeof(object).Assembly && type.Namespace == "System.Collections.Generic";
         }
     }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop, pointer and screen: the host program calls these to run
-// frames, to click, to tell the scripts that the window lost focus and to read the screen.
+// frames, to press, release and click, to tell the scripts that the window lost focus and to read the screen.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -10,6 +10,7 @@ namespace UnityEngine
     {
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static GameObject hovered;
+        static PointerEventData pressed;
 
         /// <summary>
         /// One frame: Start for what has not started, Update, then the coroutines whose wait is
@@ -50,10 +51,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// A pointer moving onto the object and clicking it: enter (and exit from the object
-        /// before), down, up and click, each sent to the nearest object upwards that handles it.
-        /// A graphic that ignores raycasts lets the pointer through to its parent. Nothing reacts
-        /// on an inactive object.
+        /// A pointer moving onto the object and clicking it: the press, then the release.
         /// </summary>
         public static void Click(GameObject target)
         {
@@ -62,24 +60,49 @@ namespace UnityEngine
 
         public static void Click(GameObject target, Vector2 position)
         {
+            Press(target, position);
+            Release();
+        }
+
+        /// <summary>
+        /// A pointer moving onto the object and pressing it: enter (and exit from the object
+        /// before), then down, each sent to the nearest object upwards that handles it. A graphic
+        /// that ignores raycasts lets the pointer through to its parent. Nothing reacts on an
+        /// inactive object.
+        /// </summary>
+        public static void Press(GameObject target, Vector2 position)
+        {
             if (target == null || !target.activeInHierarchy)
             {
                 return;
             }
             target = RaycastTarget(target, position);
-            var eventData = new PointerEventData(EventSystem.current) { pointerEnter = target, position = position };
+            pressed = new PointerEventData(EventSystem.current) { pointerEnter = target, position = position };
             if (hovered != target)
             {
                 if (hovered != null)
                 {
-                    Execute<IPointerExitHandler>(hovered, handler => handler.OnPointerExit(eventData));
+                    Execute<IPointerExitHandler>(hovered, handler => handler.OnPointerExit(pressed));
                 }
                 hovered = target;
-                Execute<IPointerEnterHandler>(target, handler => handler.OnPointerEnter(eventData));
+                Execute<IPointerEnterHandler>(target, handler => handler.OnPointerEnter(pressed));
             }
-            Execute<IPointerDownHandler>(target, handler => handler.OnPointerDown(eventData));
-            Execute<IPointerUpHandler>(target, handler => handler.OnPointerUp(eventData));
-            Execute<IPointerClickHandler>(target, handler => handler.OnPointerClick(eventData));
+            Execute<IPointerDownHandler>(target, handler => handler.OnPointerDown(pressed));
+        }
+
+        /// <summary>
+        /// The pressed pointer lifting over the same object: up, then click.
+        /// </summary>
+        public static void Release()
+        {
+            if (pressed == null)
+            {
+                return;
+            }
+            PointerEventData eventData = pressed;
+            pressed = null;
+            Execute<IPointerUpHandler>(eventData.pointerEnter, handler => handler.OnPointerUp(eventData));
+            Execute<IPointerClickHandler>(eventData.pointerEnter, handler => handler.OnPointerClick(eventData));
         }
 
         static GameObject RaycastTarget(GameObject target, Vector2 position)

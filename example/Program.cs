@@ -1,7 +1,8 @@
 // The start: builds the scene, runs it at about 30 frames a second for the seconds given, and
-// reads standard input as the pointer. Each line is the path of an object to click (see
-// GameScene.Find), or "screen" to print the texts on screen. Lines are taken at most one every
-// 0.15 seconds from 0.15 seconds on, as a hand clicks.
+// reads standard input as the pointer and the keyboard. Each line is the path of an object to
+// click (see GameScene.Find), "hold X" and "release X" for a key (by its KeyCode name) or the
+// pointer held down on the object at path X, or "screen" to print the texts on screen. Lines are
+// taken at most one every 0.15 seconds from 0.15 seconds on, as a hand clicks.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -10,6 +11,8 @@ using UnityEngine;
 
 public static class Program
 {
+    static string heldPath;
+
     public static void Main(string[] args)
     {
         double seconds = args.Length > 0 ? double.Parse(args[0]) : 20;
@@ -62,6 +65,12 @@ public static class Program
             PrintScreen();
             return;
         }
+        bool hold = command.StartsWith("hold ");
+        if (hold || command.StartsWith("release "))
+        {
+            Hold(scene, command.Substring(command.IndexOf(' ') + 1), hold);
+            return;
+        }
         GameObject target = GameScene.Find(scene, command);
         if (target == null)
         {
@@ -70,6 +79,38 @@ public static class Program
         }
         Console.WriteLine("> click " + command);
         EngineHost.Click(target);
+    }
+
+    static void Hold(GameObject scene, string name, bool hold)
+    {
+        KeyCode key;
+        if (Enum.TryParse(name, out key))
+        {
+            if (hold)
+            {
+                Input.heldKeys.Add(key);
+            }
+            else
+            {
+                Input.heldKeys.Remove(key);
+            }
+        }
+        else if (hold && GameScene.Find(scene, name) != null)
+        {
+            heldPath = name;
+            EngineHost.Press(GameScene.Find(scene, name), Vector2.zero);
+        }
+        else if (!hold && name == heldPath)
+        {
+            heldPath = null;
+            EngineHost.Release();
+        }
+        else
+        {
+            Console.WriteLine("> nothing to " + (hold ? "hold" : "release") + " at " + name);
+            return;
+        }
+        Console.WriteLine("> " + (hold ? "hold " : "release ") + name);
     }
 
     static void PrintScreen()

@@ -95,10 +95,9 @@ public static class Program
                 Input.heldKeys.Remove(key);
             }
         }
-        else if (hold && GameScene.Find(scene, name) != null)
+        else if (hold && EngineHost.Press(GameScene.Find(scene, name), Vector2.zero))
         {
             heldPath = name;
-            EngineHost.Press(GameScene.Find(scene, name), Vector2.zero);
         }
         else if (!hold && name == heldPath)
         {

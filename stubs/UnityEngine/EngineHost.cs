@@ -1,5 +1,6 @@
 // Stand-in for the Unity player loop, pointer and screen: the host program calls these to run
-// frames, to press, release and click, to tell the scripts that the window lost focus and to read the screen.
+// frames, to press, release and click, to tell the scripts that the window lost focus and to read
+// the screen.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -60,34 +61,38 @@ namespace UnityEngine
 
         public static void Click(GameObject target, Vector2 position)
         {
-            Press(target, position);
-            Release();
+            if (Press(target, position))
+            {
+                Release();
+            }
         }
 
         /// <summary>
         /// A pointer moving onto the object and pressing it: enter (and exit from the object
         /// before), then down, each sent to the nearest object upwards that handles it. A graphic
         /// that ignores raycasts lets the pointer through to its parent. Nothing reacts on an
-        /// inactive object.
+        /// inactive object, and false tells that nothing was pressed.
         /// </summary>
-        public static void Press(GameObject target, Vector2 position)
+        public static bool Press(GameObject target, Vector2 position)
         {
             if (target == null || !target.activeInHierarchy)
             {
-                return;
+                return false;
             }
             target = RaycastTarget(target, position);
-            pressed = new PointerEventData(EventSystem.current) { pointerEnter = target, position = position };
+            var eventData = new PointerEventData(EventSystem.current) { pointerEnter = target, position = position };
+            pressed = eventData;
             if (hovered != target)
             {
                 if (hovered != null)
                 {
-                    Execute<IPointerExitHandler>(hovered, handler => handler.OnPointerExit(pressed));
+                    Execute<IPointerExitHandler>(hovered, handler => handler.OnPointerExit(eventData));
                 }
                 hovered = target;
-                Execute<IPointerEnterHandler>(target, handler => handler.OnPointerEnter(pressed));
+                Execute<IPointerEnterHandler>(target, handler => handler.OnPointerEnter(eventData));
             }
-            Execute<IPointerDownHandler>(target, handler => handler.OnPointerDown(pressed));
+            Execute<IPointerDownHandler>(target, handler => handler.OnPointerDown(eventData));
+            return true;
         }
 
         /// <summary>

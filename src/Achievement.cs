@@ -44,8 +44,8 @@ public class Achievement
         this.achievementType = achievementType;
 
         RefreshName();
-        RefreshDescription();
         RefreshLevel();
+        RefreshDescription();
         RefreshNextObjective();
         RefreshPreviousObjective();
         RefreshProgressDescription();
@@ -164,8 +164,8 @@ public class Achievement
     public void ReloadData()
     {
         RefreshName();
-        RefreshDescription();
         RefreshLevel();
+        RefreshDescription();
         RefreshNextObjective();
         RefreshPreviousObjective();
         RefreshProgressDescription();

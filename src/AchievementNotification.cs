@@ -10,6 +10,7 @@ public class AchievementNotification : MonoBehaviour {
     Achievements.Instance[AchievementType.Metal].AchievementLeveledUp.AddListener(() => OnMetalAchievementLeveledUp());
     Achievements.Instance[AchievementType.Enchantment].AchievementLeveledUp.AddListener(() => OnEnchantmentAchievementLeveledUp());
     Achievements.Instance[AchievementType.ItemSold].AchievementLeveledUp.AddListener(() => OnItemSoldAchievementLeveledUp());
+    Achievements.Instance[AchievementType.BusinessLevel].AchievementLeveledUp.AddListener(() => OnBusinessLevelAchievementLeveledUp());
     Ascension.Instance.MorePointAfterAscension.AddListener(() => OnMorePointsAfterRestart());
   }
 
@@ -38,6 +39,10 @@ public class AchievementNotification : MonoBehaviour {
 
   void OnItemSoldAchievementLeveledUp() {
     LevelUpNotification(Achievements.Instance[AchievementType.ItemSold]);
+  }
+
+  void OnBusinessLevelAchievementLeveledUp() {
+    LevelUpNotification(Achievements.Instance[AchievementType.BusinessLevel]);
   }
 
   /// <summary>

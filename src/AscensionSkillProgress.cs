@@ -15,6 +15,6 @@ public class AscensionSkillProgress : MonoBehaviour
     {
         progress.text = string.Format("Target level for +2 Points : ");
         progressBarText.text = string.Format("{0}/{1}", NiceNumber.Print(Ascension.Instance.Level), NiceNumber.Print(AscensionSkills.Instance.NextTarget));
-        progressBarImage.fillAmount = (float)(Ascension.Instance.Level / AscensionSkills.Instance.NextTarget);
+        progressBarImage.fillAmount = AscensionSkills.Instance.NextTarget == 0 ? 0 : (float)(Ascension.Instance.Level / AscensionSkills.Instance.NextTarget);
     }
 }

@@ -49,11 +49,11 @@ public class GameStatHelper
                 case (AchievementType.Enchantment):
                     Singleton<Control>.Instance.data.AchievementInfo.Enchantment = (int)value;
                     break;
-                // Falls through: the default type is also written to ItemSold, while its getter
-                // reads Ascension.Instance.Level instead.
                 case (AchievementType.ItemSold):
-                default:
                     Singleton<Control>.Instance.data.AchievementInfo.ItemSold = (long)value;
+                    break;
+                // The default type reads the ascension level, which is not written here.
+                default:
                     break;
             }
         }

@@ -85,6 +85,16 @@ public class ProgressJobTests
         // 7.5 for a Copper Dagger of Strength, x1.5 for 5 ranks, x1.1 for ascension level 1.
         scene.Click(SceneFixture.Worker(WorkerType.merchant) + "/Action");
         Assert.Equal(12, Control.Instance.data.GeneralInfo.Money);
+
+        // A loaded stat's description names the tier of the level it gives, and a write to
+        // Business Legacy leaves the items sold alone.
+        Control.Instance.data.AchievementInfo.ItemSold = 2500;
+        Control.Instance.ReloadData();
+        string tier = "at " + StaticData.GetSellingName(2) + " (or higher)";
+        Assert.EndsWith(tier, Achievements.Instance[AchievementType.ItemSold].Description);
+        Assert.EndsWith(tier, new Achievement(AchievementType.ItemSold).Description);
+        Achievements.Instance[AchievementType.BusinessLevel].StatValue = 7;
+        Assert.Equal(2500, Control.Instance.data.AchievementInfo.ItemSold);
     }
 
     [Fact]

@@ -83,6 +83,11 @@ public class BlacksmithGUI : Singleton<BlacksmithGUI>
         
         splash.SetActive(true);
  
+        if(Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            timeToWait = 6;
+        }
+
         if (Control.Instance.data.IsFirstLoad())
         {
     
@@ -108,7 +113,6 @@ public class BlacksmithGUI : Singleton<BlacksmithGUI>
             //Time hack or negative time or no time deficit. 
             if (timeToAdd <=0 || Control.instance.data.GeneralInfo.OfflineTimeBank <= 0)
             {
-                // This return also skips the iOS wait adjustment at the end of Awake.
                 return;
             }
 
@@ -131,12 +135,6 @@ public class BlacksmithGUI : Singleton<BlacksmithGUI>
             Control.instance.data.GeneralInfo.OfflineTimeBank = oneDay;
             Control.Instance.data.GeneralInfo.VideoTimeBank = oneDay;
         }
-
-        if(Application.platform == RuntimePlatform.IPhonePlayer)
-        {
-            timeToWait = 6;
-        }
-        
     }
 
     /// <summary>
@@ -152,6 +150,8 @@ public class BlacksmithGUI : Singleton<BlacksmithGUI>
                 long result=0;
                 if(Int64.TryParse(internetRequest.WWWObject.text, out result))
                 {
+                    // Read before the bank is refilled below, for the 'Internet is back' notice.
+                    bool offlineTimeBankWasEmpty = Control.Instance.data.GeneralInfo.OfflineTimeBank <= 0;
                     TimeUtility.InternetTime = result;
                     InitializeServices();
 
@@ -209,7 +209,7 @@ public class BlacksmithGUI : Singleton<BlacksmithGUI>
                         isInternetTimeApplied = true;
                     if(noInternetReload && Application.isMobilePlatform && Time.realtimeSinceStartup>4.0f)
                     {
-                        if(Control.Instance.data.GeneralInfo.OfflineTimeBank<=0)
+                        if(offlineTimeBankWasEmpty)
                         {
                             WindowManager.Instance.MessageWindow.GetComponent<MessageWindow>().Open("Internet Detected", "Internet is back!!!\nYour offline time has been applied.");
                         }
@@ -320,7 +320,8 @@ public class BlacksmithGUI : Singleton<BlacksmithGUI>
             //If there is at least an active spell
             mostActivationTimeLeft = Spells.Instance.MostActivationTimeLeft();
             float timeAdded = timeToAdd;
-            // With no spell active, the full amount is used in one slice and the loop ends below.
+            // With no spell active, or 0.1 s or less left, the full amount is used in one slice and
+            // the loop ends below.
             if (mostActivationTimeLeft > 0.1)
             {
                 timeAdded = Math.Min(mostActivationTimeLeft, timeToAdd);
@@ -339,7 +340,7 @@ public class BlacksmithGUI : Singleton<BlacksmithGUI>
             Spells.Instance.AddTime(timeAdded);
 
 
-            if (mostActivationTimeLeft <= 0 || timeToAdd <= 0)
+            if (mostActivationTimeLeft <= 0.1 || timeToAdd <= 0)
             {
                 break;
             }

@@ -17,12 +17,14 @@ public class InAndOutMotion : MonoBehaviour {
 	RectTransform rectTransform;
 
 	/// <summary>
-	/// Uses fields set in Awake, so it must not run before Awake.
+	/// Before Awake, as when the editor resets the component, there is no position to put back.
 	/// </summary>
 	public void Reset() {
 		currentTime = 0f;
 		totalTime = 0f;
-		rectTransform.anchoredPosition = basePosition;
+		if (rectTransform != null) {
+			rectTransform.anchoredPosition = basePosition;
+		}
 		enabled = true;
 	}
 

@@ -67,6 +67,11 @@ public class Inventory
             if (value <= 0)
             {
                 int index = publicInventory.FindIndex(item => item.ItemId == itemId && item.ItemType == itemType && item.EnchantmentId == enchantmentId && item.Modifier == modifier);
+                // An item that is not in the inventory has nothing to remove.
+                if (index < 0)
+                {
+                    return;
+                }
                 // Dispose first, so the removed model stops listening for value events.
                 publicInventory[index].Dispose();
                 publicInventory.RemoveAt(index);
@@ -99,6 +104,11 @@ public class Inventory
     /// </summary>
     public void ReloadData()
     {
+        // The old models are disposed first, so they stop listening for value events.
+        foreach (ItemModel item in publicInventory)
+        {
+            item.Dispose();
+        }
         publicInventory.Clear();
 
         foreach (KeyValuePair<Data.ItemKeyData, Data.ItemDataData> item in privateInventory)

@@ -228,11 +228,29 @@ public class SystemJobTests
             Assert.Equal(money + value, Control.Instance.data.GeneralInfo.Money);
             Assert.Equal(0, Inventory.Instance[0, ItemType.Equipment, -1, 3]);
             Assert.Contains("Copper Dagger x 2", scene.Screen());
+            // A second sale of the sold stack finds nothing left.
+            InstantSeller.SellItem(best);
+            Assert.Equal(money + value, Control.Instance.data.GeneralInfo.Money);
+
+            // A load lets go of the models it replaces.
+            WeakReference replaced = OreModel();
+            Assert.True(Control.Instance.Import(Control.Instance.Export()));
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            GC.Collect();
+            Assert.False(replaced.IsAlive);
+            Assert.Contains("Copper ore x 4", scene.Screen());
         }
         finally
         {
             scene.Find(panel + "DisplayModeWindow").SetActive(false);
         }
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    static WeakReference OreModel()
+    {
+        return new WeakReference(Inventory.Instance.GetBestModifier(0, ItemType.Ore, -1));
     }
 
     [Fact]

@@ -225,7 +225,8 @@ namespace Data
 
         public bool IsFirstLoad()
         {
-            if (PlayerPrefs.GetString(SaveName).Length > 0)
+            // Either slot counts: the first save of a session goes to the second one.
+            if (PlayerPrefs.GetString(SaveName).Length > 0 || PlayerPrefs.GetString(SaveName2).Length > 0)
             {
                 return false;
             }

@@ -166,8 +166,10 @@ public static class NiceNumber {
 
 		if (digitType == DigitType.Fixed) {
 			// e.g. 1,234,567 with 3 Fixed digits: "123" becomes "1.23", and magnitude (8-3-1)/3+1
-			// = 2 gives "1.23M".
-			return string.Format("{2}{0}{1}", PlaceComaFixed(finalNumber, digitCount, visibleDigit), GetPrefix(GetMagnitudeIndex(digitCount + 1, visibleDigit), prefixType), sign);
+			// = 2 gives "1.23M". Shown without a point, as 123,456 with 3 digits, the magnitude is
+			// (6-3-1)/3+1 = 1: "123K".
+			bool withoutPoint = visibleDigit <= 3 - ((digitCount - visibleDigit) % 3);
+			return string.Format("{2}{0}{1}", PlaceComaFixed(finalNumber, digitCount, visibleDigit), GetPrefix(GetMagnitudeIndex(withoutPoint ? digitCount : digitCount + 1, visibleDigit), prefixType), sign);
 		} else {
 			// e.g. 1,234,567 with 4 Variable digits: "1234" becomes "1,234", and magnitude
 			// (7-4-1)/3+1 = 1 gives "1,234K".
@@ -206,7 +208,7 @@ public static class NiceNumber {
 
 		int count = number.Length - factor;
 
-		number = number.Insert(number.Length - count, ".");
+		number = number.Insert(count, ".");
 
 		count -= 3;
 
@@ -260,9 +262,9 @@ public static class NiceNumber {
 			return string.Empty;
 		}
 
-		// From the array length up, prints e^ plus magnitude×3 with no space, e.g. 31 gives
+		// Past the array length, prints e^ plus magnitude×3 with no space, e.g. 31 gives
 		// "e^93".
-		if (magnitude >= GetPrefixArray(type).Length) {
+		if (magnitude > GetPrefixArray(type).Length) {
 			return string.Format("e^{0}", magnitude * 3);
 		}
 

@@ -51,6 +51,10 @@ public class TimeHelper : Singleton<TimeHelper>
 		} else if (Application.platform == RuntimePlatform.IPhonePlayer && !IOSException) {
 			//using milliseconds because of ios device sleeping when application lose focus
 			timeAtStartup = GetEpochTimeMilliseconds () - GetIOSBootTimeMilliseconds ();
+			// A failed native call has set ticks for the fallback branch; keep them.
+			if (IOSException) {
+				timeAtStartup = DateTime.Now.Ticks;
+			}
 		} else {
 			//timeAtStartup Epoch time at startup in ticks
 			timeAtStartup = DateTime.Now.Ticks;
@@ -82,8 +86,9 @@ public class TimeHelper : Singleton<TimeHelper>
 	/// </summary>
 	private static long GetAndroidTimeSinceBoot ()
 	{
-		AndroidJavaObject jo = new AndroidJavaObject ("android.os.SystemClock");
-		return jo.CallStatic<long> ("elapsedRealtime");
+		using (AndroidJavaObject jo = new AndroidJavaObject ("android.os.SystemClock")) {
+			return jo.CallStatic<long> ("elapsedRealtime");
+		}
 	}
 
 	private static long GetEpochTimeMilliseconds ()

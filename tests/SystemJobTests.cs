@@ -321,6 +321,8 @@ public class SystemJobTests
         Assert.Equal("999", NiceNumber.Print(999));
         Assert.Equal("-1.23M", NiceNumber.Print(-1234567));
         Assert.Equal("1,234K", NiceNumber.Print(1234567, 4, PrefixType.ShortScaleAbreviation, DigitType.Variable));
+        Assert.Equal("123K", NiceNumber.Print(123456));
+        Assert.Equal("1,234.56K", NiceNumber.Print(1234567, 6, PrefixType.ShortScaleAbreviation, DigitType.Fixed));
         Assert.Equal("1h02m05s", NiceTime.Print(3725));
         Assert.Equal("1d01h01m01s", NiceTime.Print(90061));
         Assert.Equal("1h02m", NiceTime.PrintMinute(3725));

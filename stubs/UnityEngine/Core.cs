@@ -333,7 +333,7 @@ namespace UnityEngine
     /// <summary>
     /// Compiled only: the Android branch never runs on this platform.
     /// </summary>
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args)
         {
@@ -343,6 +343,10 @@ namespace UnityEngine
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
         {
             throw new PlatformNotSupportedException("Android Java is not available on this platform.");
+        }
+
+        public void Dispose()
+        {
         }
     }
 

@@ -227,19 +227,21 @@ public class ProgressJobTests
             scene.Click(SceneFixture.Worker(WorkerType.enchanter) + "/Action");
             Assert.Equal(1, Inventory.Instance[0, ItemType.Equipment, 0, 100]);
 
-            // With under 0.1 s of a spell left, the time since the last frame is credited once:
-            // about 2 s gives 2 ore at one a second.
+            // With under 0.1 s of a spell left, the time since the last frame is credited once, at
+            // one ore a second.
             Spells.Instance.AddTime(1000);
             Control.Instance.data.MinerInfo.AutoLevel = 3;
             Control.Instance.data.MinerInfo.CriticalPowerLevel = 0;
             Upgrades.Instance.ReloadData();
             scene.RunFrames(1);
             long ore = Inventory.Instance[0, ItemType.Ore, -1, 0];
+            float lastFrame = BlacksmithGUI.Instance.lastTime;
             Spells.Instance.UseSpell((int)SpellType.MagicMaster);
             Spells.Instance.AddTime(SpellActiveDurationComposite.GetValue((int)SpellType.MagicMaster) - 0.05f);
             System.Threading.Thread.Sleep(2000);
             scene.RunFrames(1);
-            Assert.InRange(Inventory.Instance[0, ItemType.Ore, -1, 0] - ore, 2, 3);
+            long seconds = (long)(BlacksmithGUI.Instance.lastTime - lastFrame);
+            Assert.InRange(Inventory.Instance[0, ItemType.Ore, -1, 0] - ore, seconds, seconds + 1);
         }
         finally
         {

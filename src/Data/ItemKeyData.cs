@@ -110,9 +110,9 @@ namespace Data
             // Uses only the four numbers, so keys equal under Equals always hash alike. Example:
             // item 5, type 2, others zero gives 5 + 2002² = 4008009.
             return ItemId + 
-                   (int)Math.Pow((double)(TypeId * 1001), 2) +
-                   (int)Math.Pow((double)(EnchantmentId * 10001), 3) +
-                   (int)Math.Pow((double)(Modifier * 10000001), 4);
+                   (int)Math.Pow(TypeId * 1001, 2) +
+                   (int)Math.Pow(EnchantmentId * 10001, 3) +
+                   (int)Math.Pow(Modifier * 10000001, 4);
         }
     }
 }

@@ -41,10 +41,10 @@ public class UpgradeColumn : MonoBehaviour
     // Buttons are created in UpgradeType declaration order, so that order sets the layout order.
     foreach (UpgradeType upgradeType in Enum.GetValues(typeof(UpgradeType)))
     {
-      GameObject upgradeColumn = (GameObject)Instantiate(upgradeButtonPrefab);
+      GameObject upgradeButton = Instantiate(upgradeButtonPrefab);
       // Passing false keeps the prefab's local layout instead of its world position.
-      upgradeColumn.transform.SetParent(upgradeLayout, false);
-      upgradeColumn.GetComponent<UpgradeButton>().Initialize(workerType, upgradeType);
+      upgradeButton.transform.SetParent(upgradeLayout, false);
+      upgradeButton.GetComponent<UpgradeButton>().Initialize(workerType, upgradeType);
     }
   }
 }

@@ -33,23 +33,23 @@ public class Spells {
 	/// Total level 0-4 unlocks none, 5-9 one, then (level + 10) / 10, e.g. 20 gives 3, capped at 4.
 	/// </summary>
 	private void RefreshSpellUnlockedAmount() {
-		int previousSpellUnlockedAmount;
+		int newSpellUnlockedAmount;
 
 		if (Achievements.Instance.TotalLevel < 5) {
-			previousSpellUnlockedAmount = 0;
+			newSpellUnlockedAmount = 0;
 		}
 		else if (Achievements.Instance.TotalLevel < 10) {
-			previousSpellUnlockedAmount = 1;
+			newSpellUnlockedAmount = 1;
 		}
 		else {
-			previousSpellUnlockedAmount = (int) ((Achievements.Instance.TotalLevel + 10)/RankAmountToUnlock);
+			newSpellUnlockedAmount = (int) ((Achievements.Instance.TotalLevel + 10)/RankAmountToUnlock);
 		}
 
-		previousSpellUnlockedAmount = Math.Min(previousSpellUnlockedAmount, 4);
+		newSpellUnlockedAmount = Math.Min(newSpellUnlockedAmount, 4);
 
 		// Listeners are only told when the count actually changes.
-		if (previousSpellUnlockedAmount != spellUnlockedAmount) {
-			spellUnlockedAmount = Math.Min(previousSpellUnlockedAmount,
+		if (newSpellUnlockedAmount != spellUnlockedAmount) {
+			spellUnlockedAmount = Math.Min(newSpellUnlockedAmount,
 			    Enum.GetValues(typeof (SpellType)).Length);
 			SpellUnlockedAmountChanged.Invoke();
 		}

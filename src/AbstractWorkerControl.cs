@@ -97,9 +97,9 @@ public abstract class AbstractWorkerControl : IWorkerControl {
 		}
 
 		double progressToAdd = workToAdd/WorkCost;
-		double newProgressPublic = Progress + progressToAdd;
+		double newProgress = Progress + progressToAdd;
 		// Whole units are added, and the fraction is kept as progress for the next call.
-		long amountToBeAdded = (long) newProgressPublic;
+		long amountToBeAdded = (long) newProgress;
 
 		if (amountToBeAdded >= 1) {
 			AddUnit(amountToBeAdded);
@@ -111,7 +111,7 @@ public abstract class AbstractWorkerControl : IWorkerControl {
 			Progress = 0;
 		}
 		else {
-			Progress = newProgressPublic - amountToBeAdded;
+			Progress = newProgress - amountToBeAdded;
 		}
 	}
 

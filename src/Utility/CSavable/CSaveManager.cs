@@ -40,8 +40,7 @@ namespace Utility.CSavable {
         }
 
         public bool Load() {
-            string mStringData = PlayerPrefs.GetString(this.SaveName);
-            return Import(mStringData);
+            return Import(PlayerPrefs.GetString(this.SaveName));
         }
 
         /// <summary>

@@ -6,8 +6,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 9 to 15: upgrades, achievements, ascension and its skills, spells, the gem shop and gem
-/// purchases, and the rules they rest on.
+/// Upgrades, achievements, ascension and its skills, spells, the gem shop and gem purchases, and
+/// the rules they rest on.
 /// </summary>
 [Collection("Scene")]
 public class ProgressJobTests

@@ -42,7 +42,7 @@ public class Spells {
 			newSpellUnlockedAmount = 1;
 		}
 		else {
-			newSpellUnlockedAmount = (int) ((Achievements.Instance.TotalLevel + 10)/RankAmountToUnlock);
+			newSpellUnlockedAmount = (int) ((Achievements.Instance.TotalLevel + RankAmountToUnlock)/RankAmountToUnlock);
 		}
 
 		newSpellUnlockedAmount = Math.Min(newSpellUnlockedAmount, 4);
